@@ -63,7 +63,7 @@ namespace FRLG_WorldMapRepointer.Hex
             // still to be checked.
             for (int i = (chaine.Length - 1); i > 0; i--)
             {
-                if (chaine[i].Equals('-'))
+                if (chaine[i].Equals(caractere))
                 {
                     chaine = chaine.Remove(i, 1);
                 }
