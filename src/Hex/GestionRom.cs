@@ -93,9 +93,9 @@ namespace FRLG_WorldMapRepointer.Hex
             using (FileStream fs = File.OpenWrite(gFileName))
             {
                 fs.Seek(Position, SeekOrigin.Begin);
-                using (BinaryWriter br = new BinaryWriter(fs))
+                using (BinaryWriter bw = new BinaryWriter(fs))
                 {
-                    br.Write(ecrire);
+                    bw.Write(ecrire);
                 }
             }
         }
